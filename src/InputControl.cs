@@ -10,8 +10,7 @@ public class InputControl : NormalizedControl
 
 	public override void Init()
 	{
-		// RawValue is only recomputed on the next Update.
-		NormalizedValue = start;
+		SetNormalizedValue(start);
 	}
 
 	public void Update(float input, float dt)

@@ -200,15 +200,15 @@ public class LKAComponent : BaseVehicleComponent, ILKAComponent
         var laneExitStatus = _laneExitDetector.LaneExitStatus;
         var wheelContactState = _wheelContactDetector.WheelContactState;
 
-        // OFF whenever the exit status is NONE or the wheels report ON_NO_ASPHALT or NONE.
-        // Otherwise CLOSE_TO_LANE_LIMIT gives ALERT, ON_LANE gives ON and any other exit status
-        // gives ACTIVATION.
-        _lkaStatus = laneExitStatus != LaneExitStatus.NONE && 
-            wheelContactState != WheelContactState.ON_NO_ASPHALT && 
-            wheelContactState != WheelContactState.NONE ? 
-            (laneExitStatus == LaneExitStatus.CLOSE_TO_LANE_LIMIT) ? LKAStatus.ALERT :
-            (laneExitStatus == LaneExitStatus.ON_LANE) ? LKAStatus.ON :
-            LKAStatus.ACTIVATION : LKAStatus.OFF;
+        // NOT_WORKING whenever the exit status is NOT_WORKING or the wheels report OFFTRACK or
+        // NOT_VALID. Otherwise CLOSE_TO_LANE_LIMIT gives CLOSE_TO_LANE_LIMIT, ON_LANE gives ON_LANE
+        // and any other exit status gives OFF_LANE.
+        _lkaStatus = laneExitStatus != LaneExitStatus.NOT_WORKING && 
+            wheelContactState != WheelContactState.OFFTRACK && 
+            wheelContactState != WheelContactState.NOT_VALID ? 
+            (laneExitStatus == LaneExitStatus.CLOSE_TO_LANE_LIMIT) ? LKAStatus.CLOSE_TO_LANE_LIMIT :
+            (laneExitStatus == LaneExitStatus.ON_LANE) ? LKAStatus.ON_LANE :
+            LKAStatus.OFF_LANE : LKAStatus.NOT_WORKING;
 
         // Listeners hear only changes, not every frame's status.
         if (_prevLKAStatus != _lkaStatus)
@@ -233,8 +233,9 @@ public class LKAComponent : BaseVehicleComponent, ILKAComponent
 
         if (!_isActivated)
         {
-            // Raised at once on every deactivation, even if the status was already INACTIVE.
-            _lkaStatus = LKAStatus.INACTIVE;
+            // Raised at once on every deactivation, even if the status was already INACTIVE; the
+            // status after reactivation is then raised as a change.
+            _prevLKAStatus = _lkaStatus = LKAStatus.INACTIVE;
             OnLKAStatusUpdated?.Invoke(_lkaStatus);
         }
     }

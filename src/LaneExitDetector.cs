@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using VehicleDynamics;
 using VehicleDynamics.Components;
-using VehicleDynamics.Vehicle;
 
 /// <summary>
 /// Decides from front wheel positions whether the car is on its lane, near its edge or off it.
@@ -196,14 +195,13 @@ public class LaneExitDetector
             float distanceFromCenter = Vector3.Dot(wheelWorldPosition - laneData.referencePoint.point, laneData.laneRight);
             bool wheelOnSelectedSide = (sideToCheck == LEFT_SIDE && distanceFromCenter < 0) ||
                                         (sideToCheck == RIGHT_SIDE && distanceFromCenter > 0);
-            // Only wheels on the chosen side count. OFF_LANE can be replaced by
-            // CLOSE_TO_LANE_LIMIT from a later wheel, because each matching wheel overwrites the
-            // status.
+            // Only wheels on the chosen side count; a wheel off the lane keeps OFF_LANE whatever a
+            // later wheel gives.
             if (wheelOnSelectedSide)
             {
                 float absDistance = Mathf.Abs(distanceFromCenter);
                 if (absDistance > halfWidth) status = LaneExitStatus.OFF_LANE;
-                else if (absDistance > limitHalfWidth) status = LaneExitStatus.CLOSE_TO_LANE_LIMIT;
+                else if (absDistance > limitHalfWidth && status != LaneExitStatus.OFF_LANE) status = LaneExitStatus.CLOSE_TO_LANE_LIMIT;
             }
 
 

@@ -23,7 +23,7 @@ public abstract class NormalizedControl
 
 	protected abstract float CalculateNormalizedValue();
 
-	private void SetNormalizedValue(float newNormalizedValue)
+	protected void SetNormalizedValue(float newNormalizedValue)
 	{
 		NormalizedValue = newNormalizedValue;
 
