@@ -59,6 +59,9 @@ public class LaneAnalyzer
     {
         if (lane.connectors == null || lane.connectors.Length == 0) return;
 
+        // Bounds from an earlier analysis of this lane are replaced, not added to.
+        lane.laneBounds.RemoveAll(b => b.isConnector);
+
         foreach (var connector in lane.connectors)
         {
             // At least two points are needed so every point has a neighbour to take a direction
@@ -99,8 +102,6 @@ public class LaneAnalyzer
                         isConnector = true,
                         connectorIndex = (int)connector.direction
                     };
-                    // Bounds are appended on each call, so analysing the same lane again adds
-                    // duplicates.
                     lane.laneBounds.Add(boundData);
                 }
             }
