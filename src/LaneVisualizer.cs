@@ -41,6 +41,7 @@ public class LaneVisualizer
         CreateLaneBoundaries();
         CreateConnectorsVisuals();
         CreateParallelLanesInfo();
+        CreateAdjacencyVisualization();
         CreateLaneBoundsVisuals();
     }
     #endregion
@@ -193,10 +194,6 @@ public class LaneVisualizer
         }
     }
 
-    /// <summary>
-    /// Not called from CreateLaneVisuals, so adjacency markers only appear if something else calls
-    /// this.
-    /// </summary>
     private void CreateAdjacencyVisualization()
     {
         Vector3 laneCenter = GetLaneCenter(currentLaneInfo);
