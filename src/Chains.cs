@@ -39,14 +39,14 @@ public class Chains : MonoBehaviour, IChains
     public event Action<bool> OnChains;
 
     /// <summary>
-    /// Message handler: non-SingleBoolNetMessage messages are ignored, and a valid one raises
-    /// OnChains with its value without changing enabledChains.
+    /// Message handler: non-SingleBoolNetMessage messages are ignored, and a valid one sets
+    /// EnabledChains to its value, which raises OnChains.
     /// </summary>
     void onEvent(BaseNetMessage netMsg)
     {
         SingleBoolNetMessage msg = netMsg as SingleBoolNetMessage;
 
-        if (ObjectUtil.IsNotNull(OnChains) && ObjectUtil.IsNotNull(msg))
-            OnChains(msg.value);
+        if (ObjectUtil.IsNotNull(msg))
+            EnabledChains = msg.value;
     }
 }
