@@ -41,8 +41,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object =>
             EngineLoop.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
