@@ -41,7 +41,7 @@ public class LkaTests
     }
 
     [Theory]
-    [InlineData("SCENARIO=HIGHWAY")]
+    [InlineData("LKA=OFF", "SCENARIO=HIGHWAY")]
     [InlineData("LKA=ACTIVATE", "SCENARIO=QUARRY")]
     [InlineData("LKA=ACTIVATE")]
     public void WithoutActivateOrTrafficLanesLkaIsDisabled(params string[] exerciseParameters)
