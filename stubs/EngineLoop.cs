@@ -93,23 +93,10 @@ namespace EngineStandIn
             return copy;
         }
 
+        /// <summary>The scripts destroy components only: the component leaves its object.</summary>
         internal static void Destroy(UnityEngine.Object obj)
         {
-            if (obj is GameObject go)
-            {
-                foreach (var o in go.Hierarchy().ToList())
-                {
-                    o.destroyed = true;
-                    Objects.Remove(o);
-                    o.components.ForEach(c => c.destroyed = true);
-                }
-                go.transform.parent = null;
-            }
-            else if (obj is Component c)
-            {
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
+            if (obj is Component c) c.gameObject.components.Remove(c);
             obj.destroyed = true;
         }
 

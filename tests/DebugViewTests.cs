@@ -2,7 +2,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using VehicleDynamics;
-using VehicleDynamics.Components;
 using Xunit;
 
 public class DebugViewTests
@@ -61,7 +60,7 @@ public class DebugViewTests
             p.rightParalelLaneIndex = rightParallel;
         }
         scene.MoveCar(new Vector3(x, 0, 30f));
-        var detector = new LaneExitDetector(3.5f, 0.3f, scene.Vehicle.Model3D, scene.Wheels.Cast<IWheelState>().ToArray());
+        var detector = Run.Detector(scene, 0, 1, 2, 3);
         detector.CheckRoadExitByWheels(lane, 0);
         return detector.LaneExitStatus;
     }
@@ -82,7 +81,7 @@ public class DebugViewTests
     public void WrongWayIsLoggedOnlyAgainstALaneThatForbidsIt()
     {
         var scene = ExampleScene.Build(new string[0]);
-        var detector = new LaneExitDetector(3.5f, 0.3f, scene.Vehicle.Model3D, scene.Wheels.Cast<IWheelState>().ToArray());
+        var detector = Run.Detector(scene, 0, 1, 2, 3);
         var position = new Vector3(0, 0, 30f);
         Assert.Contains("DIRECCIÓN CONTRARIA! Ángulo: 180.0°", Run.Log(() => detector.CheckWrongWay(scene.Lanes[0], position, -Vector3.forward)));
         Assert.Empty(Run.Log(() => detector.CheckWrongWay(scene.Lanes[0], position, new Vector3(1, 0, 0.1f))));

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using VehicleDynamics.Components;
 using Xunit;
 
 public class LkaTests
@@ -59,9 +58,6 @@ public class LkaTests
         Assert.False(scene.Lka.IsLKAEnabled);
     }
 
-    private static LaneExitDetector Detector(ExampleScene scene, params int[] wheels) =>
-        new LaneExitDetector(3.5f, 0.3f, scene.Vehicle.Model3D, wheels.Select(i => (IWheelState)scene.Wheels[i]).ToArray());
-
     private static LaneExitStatus CheckAt(ExampleScene scene, LaneExitDetector detector, float x, float z = 30f, TSLaneInfo lane = null)
     {
         scene.MoveCar(new Vector3(x, 0, z));
@@ -73,7 +69,7 @@ public class LkaTests
     public void LaneExitComparesTheFrontWheelsOnTheCarsSideWithTheLaneLimits()
     {
         var scene = ExampleScene.Build(new string[0]);
-        var detector = Detector(scene, 0, 1, 2, 3);
+        var detector = Run.Detector(scene, 0, 1, 2, 3);
         Assert.Equal(LaneExitStatus.ON_LANE, CheckAt(scene, detector, 0.6f));
         Assert.Equal(LaneExitStatus.CLOSE_TO_LANE_LIMIT, CheckAt(scene, detector, 0.8f));
         Assert.Equal(LaneExitStatus.OFF_LANE, CheckAt(scene, detector, 1.0f));
@@ -81,7 +77,7 @@ public class LkaTests
         Assert.Equal(LaneExitStatus.OFF_LANE, CheckAt(scene, detector, -1.0f));
 
         // Only the rear wheels: they are behind the car and never count.
-        Assert.Equal(LaneExitStatus.ON_LANE, CheckAt(scene, Detector(scene, 2, 3), 1.0f));
+        Assert.Equal(LaneExitStatus.ON_LANE, CheckAt(scene, Run.Detector(scene, 2, 3), 1.0f));
     }
 
     [Fact]
@@ -89,14 +85,14 @@ public class LkaTests
     {
         var scene = ExampleScene.Build(new string[0]);
         // Front right (off the lane at 3.2) is checked before front left (close, at 1.6).
-        Assert.Equal(LaneExitStatus.OFF_LANE, CheckAt(scene, Detector(scene, 1, 0), 2.4f));
+        Assert.Equal(LaneExitStatus.OFF_LANE, CheckAt(scene, Run.Detector(scene, 1, 0), 2.4f));
     }
 
     [Fact]
     public void PedestrianOnlyAndDisabledLanesDoNotWork()
     {
         var scene = ExampleScene.Build(new string[0]);
-        var detector = Detector(scene, 0, 1);
+        var detector = Run.Detector(scene, 0, 1);
         var lane = scene.Lanes[0];
 
         lane.vehicleTypeMask = (1 << (int)TSLaneInfo.VehicleType.Pedestrians) | (1 << (int)TSLaneInfo.VehicleType.user_1);
@@ -116,7 +112,7 @@ public class LkaTests
     public void OverAConnectorTheLaneIsTakenFromItsBoundsUnlessItIsAJunction()
     {
         var scene = ExampleScene.Build(new string[0]);
-        var detector = Detector(scene, 0, 1);
+        var detector = Run.Detector(scene, 0, 1);
         var lane = scene.Lanes[0];
         var connector = lane.connectors[0];
         for (int i = 0; i < connector.points.Length; i++) connector.points[i].point = new Vector3(i * 3f, 0, 101f + i * 4f);

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using EngineStandIn;
 using UnityEngine;
+using VehicleDynamics.Components;
 using Xunit;
 
 // The engine stand-in keeps one scene, so tests run one at a time.
@@ -22,6 +24,10 @@ static class Run
         scene.MoveCar(new Vector3(x, 0, scene.Car.transform.position.z + 0.5f));
         Step();
     }
+
+    /// <summary>A lane exit detector for the car, with the settings' lane width and margin, over the wheels given.</summary>
+    public static LaneExitDetector Detector(ExampleScene scene, params int[] wheels) =>
+        new LaneExitDetector(3.5f, 0.3f, scene.Vehicle.Model3D, wheels.Select(i => (IWheelState)scene.Wheels[i]).ToArray());
 
     /// <summary>What the scripts log while the action runs.</summary>
     public static string Log(Action action)
