@@ -119,10 +119,18 @@ public class LaneExitDetector
     private bool CheckFilters(TSLaneInfo targetLane, int laneID)
     {
         // Check lane points
-        if (targetLane.points == null || targetLane.points.Length < 2) return false;
+        if (targetLane.points == null || targetLane.points.Length < 2)
+        {
+            LaneExitStatus = LaneExitStatus.NOT_WORKING;
+            return false;
+        }
 
         // Check wheels
-        if (wheelStates == null || wheelStates.Length == 0) return false;
+        if (wheelStates == null || wheelStates.Length == 0)
+        {
+            LaneExitStatus = LaneExitStatus.NOT_WORKING;
+            return false;
+        }
 
         // Check lane is for peatones
         if (IsTargetOnlyLane(TSLaneInfo.VehicleType.Pedestrians, targetLane, laneID))

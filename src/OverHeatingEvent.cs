@@ -6,6 +6,7 @@ public class OverHeatingEvent
     private OverHeatSmokeDescriptor descriptor;
     private GameObject smokeParticlesGO;
     private ParticleSystem smokeParticles;
+    private bool spawning;
     private Transform vehicleT;
     private IGameObjectCreationService _gameObjectCreationService;
 
@@ -32,9 +33,11 @@ public class OverHeatingEvent
         }
 
         // The first fire spawns the prefab over the network and the smoke starts in the callback;
-        // later fires reuse the instance.
+        // a fire before the callback waits for that spawn, and later fires reuse the instance.
         if (ObjectUtil.IsNull(smokeParticlesGO))
         {
+            if (spawning) return;
+            spawning = true;
             _gameObjectCreationService.NetCreate(descriptor.smokePrefab, OnNetSpawn);
         }
         else
@@ -45,6 +48,7 @@ public class OverHeatingEvent
 
     private void OnNetSpawn(GameObject gameObject)
     {
+        spawning = false;
         smokeParticlesGO = gameObject;
         // Parented first so that localPosition places the smoke relative to the vehicle.
         smokeParticlesGO.transform.parent = vehicleT;

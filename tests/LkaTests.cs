@@ -104,7 +104,7 @@ public class LkaTests
         lane.enableLKA = false;
         Assert.Equal(LaneExitStatus.NOT_WORKING, CheckAt(scene, detector, 0f));
 
-        // A lane of fewer than two points leaves the last status as it was.
+        // A lane of fewer than two points does not work either.
         Assert.Equal(LaneExitStatus.NOT_WORKING, CheckAt(scene, detector, 0f, lane: new TSLaneInfo { points = lane.points.Take(1).ToArray() }));
     }
 
