@@ -6,12 +6,13 @@ using Xunit;
 
 public class DebugViewTests
 {
-    private static string[] Labels(ExampleScene scene) =>
-        Enumerable.Range(0, scene.ActivePool.childCount).Select(i => scene.ActivePool.GetChild(i))
-            .Select(m => m.GetComponentInChildren<TextMeshProUGUI>()?.text).Where(t => t != null).ToArray();
+    private static Transform[] Markers(ExampleScene scene) =>
+        Enumerable.Range(0, scene.ActivePool.childCount).Select(i => scene.ActivePool.GetChild(i)).ToArray();
 
-    private static Transform Marker(ExampleScene scene, string name) =>
-        Enumerable.Range(0, scene.ActivePool.childCount).Select(i => scene.ActivePool.GetChild(i)).Single(m => m.name == name);
+    private static string[] Labels(ExampleScene scene) =>
+        Markers(scene).Select(m => m.GetComponentInChildren<TextMeshProUGUI>()?.text).Where(t => t != null).ToArray();
+
+    private static Transform Marker(ExampleScene scene, string name) => Markers(scene).Single(m => m.name == name);
 
     [Fact]
     public void TheViewDrawsTheCurrentLaneAndColoursTheIndicatorByLkaStatus()
