@@ -103,13 +103,13 @@ public class LaneExitDetector
 
         int pointIndex = FindClosestPointIndex(vehiclePosition, currentLane.points);
         Vector3 laneDirection = CalculateLaneDirectionAtPoint(currentLane, pointIndex);
-        // Despite its name this holds an angle in degrees from 0 to 180; above 90 the car points
-        // more against the lane than with it.
-        float directionCosine = Vector3.Angle(laneDirection, vehicleForward);
+        // An angle in degrees from 0 to 180; above 90 the car points more against the lane than
+        // with it.
+        float directionAngle = Vector3.Angle(laneDirection, vehicleForward);
 
-        if (directionCosine > 90f)
+        if (directionAngle > 90f)
         {
-            Debug.LogError($"[WTM] DIRECCIÓN CONTRARIA! Ángulo: {directionCosine:F1}°");
+            Debug.LogError($"[WTM] DIRECCIÓN CONTRARIA! Ángulo: {directionAngle:F1}°");
         }
     }
 
