@@ -18,7 +18,7 @@ public class InputControl : NormalizedControl
 		this.input = input;
 		this.dt = dt;
 
-		lastValue = (float)RawValue;
+		lastValue = RawValue;
 
 		base.Update();
 

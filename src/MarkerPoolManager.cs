@@ -159,7 +159,7 @@ public class MarkerPoolManager
         lineRenderer.material = lineMaterial;
         lineRenderer.positionCount = 2;
 
-        newObject.gameObject.transform.parent = inactiveParent;
+        newObject.transform.parent = inactiveParent;
         availableLines.Enqueue(newObject);
     }
 
@@ -171,7 +171,7 @@ public class MarkerPoolManager
         lr.startWidth = lr.endWidth = width;
         lr.SetPosition(0, from);
         lr.SetPosition(1, to);
-        line.gameObject.transform.parent = activeParent;
+        line.transform.parent = activeParent;
     }
 
     /// <summary>
