@@ -62,7 +62,6 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
         public bool isEmitting => isPlaying && emissionEnabled;
-        public float time { get; private set; }
 
         /// <summary>A struct that forwards to its system, so a stored copy still switches emission.</summary>
         public struct EmissionModule
@@ -74,7 +73,7 @@ namespace UnityEngine
         public struct MainModule
         {
             internal ParticleSystem system;
-            public MinMaxCurve startSpeed { get => system.startSpeed; set => system.startSpeed = value; }
+            public MinMaxCurve startSpeed => system.startSpeed;
         }
 
         public struct MinMaxCurve
@@ -85,12 +84,8 @@ namespace UnityEngine
         public EmissionModule emission => new EmissionModule { system = this };
         public MainModule main => new MainModule { system = this };
 
-        /// <summary>Restarts the system at time t and leaves it paused.</summary>
-        public void Simulate(float t)
-        {
-            time = t;
-            isPlaying = false;
-        }
+        /// <summary>Restarts the system and leaves it paused.</summary>
+        public void Simulate(float t) => isPlaying = false;
 
         public void Play() => isPlaying = true;
 
